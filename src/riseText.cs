@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class riseText : MonoBehaviour 
+{
+	public Vector3 direction = new Vector3(0,1,0);
+	Transform mytransform;
+	
+	void Start ()
+	{
+		mytransform = transform;
+		
+		Destroy (this.gameObject, 1);
+	}
+	
+	void Update () 
+	{
+		// goes upwards
+		mytransform.position += direction * 0.1f;
+		mytransform.localScale *= 1.05f;
+	}
+
+	public static void ShowText( string message, Color c, Vector3 pos) 
+	{
+		ShowText (message, c, pos, new Vector3(0,1,0), 0, 0);
+	}
+	
+	public static void ShowText(string message, Color c, Vector3 pos, Vector3 direction, int layer, int size) 
+	{
+	}
+}
