@@ -26,5 +26,12 @@ public class riseText : MonoBehaviour
 	
 	public static void ShowText(string message, Color c, Vector3 pos, Vector3 direction, int layer, int size) 
 	{
+		TextMesh text = Instantiate (values.textPrefab, pos, Quaternion.identity);
+		text.text = message;
+		text.color = c;
+		text.gameObject.layer = layer;
+		if (size > 0)
+			text.fontSize = size;
+		text.gameObject.AddComponent<riseText>().direction = direction;
 	}
 }

@@ -89,6 +89,7 @@ public class ui : MonoBehaviour
     {
         UpdateScore();
         UpdateMultiplier();
+        bonusSprite.hidden = !values.hasBonus;
     }
 
     void Start()
