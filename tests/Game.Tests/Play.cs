@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -10,9 +14,19 @@ using Object = UnityEngine.Object;
 // Drives the game as the start does: its levels, its commands, what it prints.
 public static class Play
 {
+	// The score server stand-in on a free port; the game's requests reach it as a proxy.
 	static Play()
 	{
+		WebApplication server = ScoreServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
+		server.StartAsync().Wait();
+		HttpClient.DefaultProxy = new WebProxy(server.Urls.First());
 		Levels.Register();
+	}
+
+	// A request of the game's own form, from another device.
+	public static string Ask(string fields)
+	{
+		return new WWW("http://scores.example/allscores.aspx?v=" + WWW.EscapeURL(Encryption.Encrypt(fields))).text;
 	}
 
 	public static void Load(string level)
@@ -29,6 +43,26 @@ public static class Play
 		Engine.Frame();
 		values.emitSpeed = 1000;
 		return (beacon[])Object.FindObjectsOfType(typeof(beacon));
+	}
+
+	// Every lamp put out as the swarms do it, with this score; what show prints once the server's
+	// reply is in.
+	public static string GameOver(int score)
+	{
+		foreach (beacon b in StartGame())
+			b.removeBugs(b.bugCount);
+		values.score = score;
+		Run("wait 0.1");
+		return Run("show");
+	}
+
+	// The digits that show prints in a row of spriteText2d, by their glyphs' atlas x.
+	public static string Row(string shown, int y)
+	{
+		int[] glyphs = { 0, 122, 178, 293, 391, 494, 603, 708, 822, 940 };
+		return string.Concat(shown.Split('\n').Select(l => l.Split(' ', ','))
+			.Where(w => w[0] == "sprite" && w[1] == "spriteText2d" && Math.Abs(int.Parse(w[4]) - y) <= 10)
+			.Select(w => Array.IndexOf(glyphs, int.Parse(w[8]))));
 	}
 
 	public static string Run(params string[] commands)

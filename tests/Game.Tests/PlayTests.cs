@@ -107,24 +107,14 @@ public class PlayTests
 		Assert.False(Hero.GetComponent<TrailRenderer>().enabled);
 	}
 
-	static string GameOver()
-	{
-		foreach (beacon b in Play.StartGame())
-			b.removeBugs(b.bugCount);
-		values.score = 42;
-		return Play.Run("show");
-	}
-
 	[Fact]
 	public void WhenEveryLampIsOutTheButtonsAndTheScoreShow()
 	{
-		string shown = GameOver();
+		string shown = Play.GameOver(42);
 
 		Assert.False(values.GameIsActive);
 		Assert.False(Ui.playSprite.hidden || Ui.shareSprite.hidden || Ui.rateSprite.hidden || Ui.leaderboardSprite.hidden);
-		// The digits 4 and 2, bouncing in the score row.
-		Assert.Matches("sprite spriteText2d at 253,6[34]\\d size 26.3x40 atlas 391,750 ", shown);
-		Assert.Matches("sprite spriteText2d at 281,6[34]\\d size 29.1x40 atlas 178,750 ", shown);
+		Assert.Equal("42", Play.Row(shown, 640));
 
 		string opened = Play.Run("click 240 160", "click 240 720");
 		Assert.Contains("OpenURL mailto:?subject=", opened);
@@ -138,7 +128,7 @@ public class PlayTests
 	[InlineData("key Escape", "menu")]
 	public void TheGameOverButtonsLoadTheirLevels(string command, string level)
 	{
-		GameOver();
+		Play.GameOver(42);
 		Play.Run(command, "show");
 		Assert.Equal(level, Application.loadedLevelName);
 		Assert.Equal(Time.deltaTime, Time.timeSinceLevelLoad);
