@@ -7,4 +7,7 @@ Application.LoadLevel("loader");
 Engine.Frame();
 string line;
 while (!Engine.quit && (line = Console.ReadLine()) != null)
-	Levels.Run(line.Trim(), Console.Out);
+{
+	try { Levels.Run(line.Trim(), Console.Out); }
+	catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Console.WriteLine(e.Message); }
+}

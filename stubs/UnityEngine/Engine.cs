@@ -49,7 +49,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour m && m.started && m.enabled && objects.Contains(go))
+					if (c is MonoBehaviour m && m.started && m.enabled)
 						yield return m;
 		}
 
@@ -84,7 +84,6 @@ namespace UnityEngine
 				}
 			frame++;
 			Time.time = frame * Time.deltaTime;
-			Time.timeSinceLevelLoad = (frame - levelFrame) * Time.deltaTime;
 			Input.mouseDown = false;
 			Input.key = null;
 			Input.touches = new Touch[0];
@@ -98,10 +97,10 @@ namespace UnityEngine
 				coroutines.Clear();
 				destroys.Clear();
 				levelFrame = frame;
-				Time.timeSinceLevelLoad = 0;
 				Application.loadedLevelName = name;
 				levels[name]();
 			}
+			Time.timeSinceLevelLoad = (frame - levelFrame) * Time.deltaTime;
 		}
 	}
 
