@@ -10,7 +10,7 @@ public static class Levels
 {
 	static readonly string[] colourNames = { "red", "green", "blue", "yellow", "dark" };
 	// The digit glyphs' atlas rects, as ui.cs has them.
-	static readonly float[] glyphLeft = { 0, 122, 178, 293, 391, 494, 603, 708, 822, 940 };
+	public static readonly float[] glyphLeft = { 0, 122, 178, 293, 391, 494, 603, 708, 822, 940 };
 	static readonly float[] glyphWidth = { 110, 46, 102, 84, 92, 99, 96, 101, 107, 82 };
 
 	public static void Register()

@@ -59,10 +59,9 @@ public static class Play
 	// The digits that show prints in a row of spriteText2d, by their glyphs' atlas x.
 	public static string Row(string shown, int y)
 	{
-		int[] glyphs = { 0, 122, 178, 293, 391, 494, 603, 708, 822, 940 };
 		return string.Concat(shown.Split('\n').Select(l => l.Split(' ', ','))
 			.Where(w => w[0] == "sprite" && w[1] == "spriteText2d" && Math.Abs(int.Parse(w[4]) - y) <= 10)
-			.Select(w => Array.IndexOf(glyphs, int.Parse(w[8]))));
+			.Select(w => Array.IndexOf(Levels.glyphLeft, float.Parse(w[8]))));
 	}
 
 	public static string Run(params string[] commands)
