@@ -162,7 +162,7 @@ public static class Levels
 		var lamps = (beacon[])Object.FindObjectsOfType(typeof(beacon));
 		foreach (ParticleSystem ps in Object.FindObjectsOfType(typeof(ParticleSystem)))
 			for (int i = 0; i < ps.particles.Length; i++)
-				output.WriteLine("lamp at " + ScreenPoint(ps.particles[i].position, true) +  " " + colourNames[Array.IndexOf(values.colors, ps.particles[i].color)] + " bugs " + lamps[i].bugCount + " circling " + lamps[i].bugsCircling);
+				output.WriteLine("lamp at " + ScreenPoint(ps.particles[i].position, true) + " " + colourNames[Array.IndexOf(values.colors, ps.particles[i].color)] + " bugs " + lamps[i].bugCount + " circling " + lamps[i].bugsCircling);
 		foreach (player p in Object.FindObjectsOfType(typeof(player)))
 			output.WriteLine("lantern at " + ScreenPoint(p.transform.position, true) + " " + colourNames[p.currentColor] + " bugs " + p.bugCount);
 		foreach (TextMesh t in Object.FindObjectsOfType(typeof(TextMesh)))
