@@ -160,6 +160,8 @@ public class SpriteTextMessage {
 			
 			sprites[i].SetOffsetXY(cp + new Vector3(size * (sprites[i].uvDimensions.x/sprites[i].uvDimensions.y)/2,0,0));
 			sprites[i].SetSizeXY(size*(sprites[i].uvDimensions.x/sprites[i].uvDimensions.y),size);
+			sprites[i].hidden = false;
+			sprites[i].drawLayer = 5000;
 			
 			cp += new Vector3(sprites[i].width,0,0);
 			width += sprites[i].width;			

@@ -28,17 +28,22 @@ public class leaderboard : MonoBehaviour {
   private string uid = string.Empty;
 
 	/// <summary>
-	/// Asks the server for a uid built from the stored device ID and nickname, then stores and
-	/// shows the reply; the reply text is used as is, even when empty.
+	/// Asks the server for a uid built from the stored device ID and nickname, then shows the
+	/// reply; it is stored only when not empty, so a failed request is made again next visit.
 	/// </summary>
 	private IEnumerator getUID()
 	{
-		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|" + Encryption.GetString("nick"));	
+		string nick = Encryption.GetString("nick");
+		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|" + nick);	
     WWW www = new WWW(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
     UnityEngine.Debug.Log(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
 		yield return www;
     UnityEngine.Debug.Log("Downloaded UID: " + www.text);
-		Encryption.SetString("uid", www.text);
+    // A reply for a nickname since edited is stale; the newer request's reply sets the uid.
+    if (nick != Encryption.GetString("nick"))
+      yield break;
+		if (www.text != string.Empty)
+			Encryption.SetString("uid", www.text);
     uid = www.text;
   }
 
@@ -48,6 +53,7 @@ public class leaderboard : MonoBehaviour {
 	IEnumerator getLeaderBoard()
 	{
     scores.Clear();
+    int type = leaderboardType;
 
 		// leaderboardType goes in the request as 1, 2 or 3, matching the sprite switch in Update.
 		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|1|0|" + leaderboardType.ToString() + "|salt");
@@ -55,8 +61,10 @@ public class leaderboard : MonoBehaviour {
     WWW www = new WWW(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
 		yield return www;
 
-    // Clears again after the wait, since several fetches can overlap when the player taps the
-    // arrows quickly.
+    // Several fetches can overlap when the player taps the arrows quickly: a reply for a board
+    // no longer shown is dropped, and the list is cleared again after the wait.
+    if (type != leaderboardType)
+      yield break;
     scores.Clear();
 
     StringReader sr = new StringReader(www.text);

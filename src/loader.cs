@@ -11,7 +11,8 @@ public class loader : MonoBehaviour {
 		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|" + Encryption.GetString("nick"));	
 		WWW www = new WWW(string.Format("http://scores.example/allscores.aspx?a=3&v={0}", WWW.EscapeURL(vars)));
 		yield return www;
-		Encryption.SetString("uid", www.text);
+		if (www.text != string.Empty)
+			Encryption.SetString("uid", www.text);
 	}
 
   // Use this for initialization

@@ -91,6 +91,8 @@ public class player : MonoBehaviour
 		yield return www;
 		
 		string[] response = www.text.Split(new char[]{'|'});
+		if (response.Length < 2)
+			yield break;
 		
 		uiText.rankText.setMessage(response[0].Trim());
 		uiText.highScoreText.setMessage(response[1].Trim());

@@ -129,7 +129,8 @@ public class spriteController : MonoBehaviour
 					player.bugCount ++;
 					
 					//Beacon knows that one is over
-					((Transform)sprites[i].target).GetComponent<beacon>().bugsCircling--;
+					if (sprites[i].state == chaserSprite.bugState.circling)
+						((Transform)sprites[i].target).GetComponent<beacon>().bugsCircling--;
 										
 					sprites[i].disable ();
 				}

@@ -81,12 +81,16 @@ public class PlayTests
 	{
 		Play.StartGame();
 		Play.Run("click 120 560", "wait 2", "click 120 560");
-		Hero.sc.addBug(Hero.transform.position, player.activeBeacons[0] as Transform, 0);
-		Hero.sc.addBug(Hero.transform.position, player.activeBeacons[0] as Transform, 2);
+		// Beside the lantern on its far side from the lamp, so the bugs are still seeking.
+		Transform lamp = player.activeBeacons[0] as Transform;
+		Vector3 near = Hero.transform.position + (Hero.transform.position - lamp.position).normalized * 1.5f;
+		Hero.sc.addBug(near, lamp, 0);
+		Hero.sc.addBug(near, lamp, 2);
 
 		Assert.Contains("PlayOneShot caught", Play.Run("show"));
 		Assert.Equal(2, Hero.bugCount);
 		Assert.Equal(2, Hero.sc.sprites.Single(c => c.isActive).bugcolor);
+		Assert.Equal(0, lamp.GetComponent<beacon>().bugsCircling);
 	}
 
 	[Fact]
