@@ -17,7 +17,7 @@ public class particleRender : MonoBehaviour
 
     for (int i = 0; i < lamps.Length; i++)
     {
-      points[i].position = lamps[i].transform.position + new Vector3(0, 0, 0);
+      points[i].position = lamps[i].transform.position;
       points[i].color = values.colors[lamps[i].lampColor];
       points[i].size = 6;
 

@@ -109,7 +109,7 @@ public class spriteController : MonoBehaviour
 					{
 						sprites[i].state = chaserSprite.bugState.circling;
 						
-						(sprites[i].target).GetComponent<beacon>().bugsCircling ++;
+						sprites[i].target.GetComponent<beacon>().bugsCircling ++;
 					}
 				}
 				else if (sprites[i].state == chaserSprite.bugState.circling)
@@ -120,7 +120,7 @@ public class spriteController : MonoBehaviour
 				}
 				
 				//Let's see if we hit you!  Celebrate!
-				if (Vector3.Distance (player.transform.position, sprites[i].transform.position) < 2 && sprites[i].bugcolor == player.GetComponent<player>().currentColor)
+				if (Vector3.Distance (player.transform.position, sprites[i].transform.position) < 2 && sprites[i].bugcolor == player.currentColor)
 				{
 					//Play the got it sound
 					sound.Play (0);
@@ -130,7 +130,7 @@ public class spriteController : MonoBehaviour
 					
 					//Beacon knows that one is over
 					if (sprites[i].state == chaserSprite.bugState.circling)
-						((Transform)sprites[i].target).GetComponent<beacon>().bugsCircling--;
+						sprites[i].target.GetComponent<beacon>().bugsCircling--;
 										
 					sprites[i].disable ();
 				}
