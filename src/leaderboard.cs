@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 
 public class leaderboard : MonoBehaviour {
@@ -36,9 +35,9 @@ public class leaderboard : MonoBehaviour {
 		string nick = Encryption.GetString("nick");
 		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|" + nick);	
     WWW www = new WWW(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
-    UnityEngine.Debug.Log(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
+    Debug.Log(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
 		yield return www;
-    UnityEngine.Debug.Log("Downloaded UID: " + www.text);
+    Debug.Log("Downloaded UID: " + www.text);
     // A reply for a nickname since edited is stale; the newer request's reply sets the uid.
     if (nick != Encryption.GetString("nick"))
       yield break;
@@ -57,7 +56,7 @@ public class leaderboard : MonoBehaviour {
 
 		// leaderboardType goes in the request as 1, 2 or 3, matching the sprite switch in Update.
 		var vars = Encryption.Encrypt(Encryption.GetString("did") + "|1|0|" + leaderboardType.ToString() + "|salt");
-    UnityEngine.Debug.Log(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
+    Debug.Log(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
     WWW www = new WWW(string.Format("http://scores.example/allscores.aspx?v={0}", WWW.EscapeURL(vars)));
 		yield return www;
 
@@ -91,7 +90,7 @@ public class leaderboard : MonoBehaviour {
     else
     {
       uid = Encryption.GetString("uid");
-      UnityEngine.Debug.Log(uid);
+      Debug.Log(uid);
     }
     nickname = Encryption.GetString("nick");
 
