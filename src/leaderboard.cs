@@ -19,7 +19,7 @@ public class leaderboard : MonoBehaviour {
   private List<Score> scores = new List<Score>();
 
   private Vector2 scrollPosition = Vector2.zero;
-  private float acceleration;
+  private float scrollSpeed;
 
   private int leaderboardType = 1;
 
@@ -166,15 +166,15 @@ public class leaderboard : MonoBehaviour {
       if (Input.touches[0].phase == TouchPhase.Moved) {
     // Finger movement sets the speed directly; once no finger is down it decays by 5% per frame,
     // giving a fling.
-    acceleration = Input.touches[0].deltaPosition.y;
+    scrollSpeed = Input.touches[0].deltaPosition.y;
       }
     }
     else
     {
-       acceleration *= 0.95f;
+       scrollSpeed *= 0.95f;
     }
 
-    scrollPosition.y += (acceleration);
+    scrollPosition.y += scrollSpeed;
   }
 
   void OnGUI()
