@@ -84,7 +84,7 @@ public class player : MonoBehaviour
 		values.scorePosition = scoreText.transform.position;
 	}
 	
-	System.Collections.IEnumerator SubmitScore ()
+	IEnumerator SubmitScore ()
 	{
 		string vars = Encryption.Encrypt(Encryption.GetString("did") + "|1|" + values.score + "|0");
 		WWW www = new WWW("http://scores.example/allscores.aspx?v=" + WWW.EscapeURL(vars));
@@ -128,7 +128,7 @@ public class player : MonoBehaviour
 				setColor (4);
 				
 				isRunning = 0;
-				go.transform.localRotation = Quaternion.Euler(0,0,0);
+				go.localRotation = Quaternion.identity;
 				
 				uiText.scoreText.setMessage (values.score.ToString());
 				uiText.highScoreText.setMessage (values.score.ToString());
@@ -167,7 +167,7 @@ public class player : MonoBehaviour
 						if (Input.GetMouseButtonDown(0) && Physics.Raycast (Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 1000))
 						{
 							isRunning = 1;	
-							go.transform.localRotation = Quaternion.Euler(30,0,0);
+							go.localRotation = Quaternion.Euler(30,0,0);
 							
 								//We're close!
 							if (hit.transform == b.transform && 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class riseText : MonoBehaviour 
 {
-	public Vector3 direction = new Vector3(0,1,0);
+	public Vector3 direction = Vector3.up;
 	Transform mytransform;
 	
 	void Start ()
@@ -21,7 +21,7 @@ public class riseText : MonoBehaviour
 
 	public static void ShowText( string message, Color c, Vector3 pos) 
 	{
-		ShowText (message, c, pos, new Vector3(0,1,0), 0, 0);
+		ShowText (message, c, pos, Vector3.up, 0, 0);
 	}
 	
 	public static void ShowText(string message, Color c, Vector3 pos, Vector3 direction, int layer, int size) 
