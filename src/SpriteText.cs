@@ -105,7 +105,7 @@ public class SpriteTextMessage {
 		Vector3 cp = position;		
 		for (int i = 0; i < sprites.Length; i++)
 		{
-			sprites[i] = st.AddSprite(go, size,size, Vector2.zero, Vector2.zero,new Vector3(0,0,0), false);
+			sprites[i] = st.AddSprite(go, size,size, Vector2.zero, Vector2.zero, Vector3.zero, false);
 			// Each character must be a digit; its value indexes UVCoords directly, so entries 0 to
 			// 9 must hold the glyphs for 0 to 9.
 			sprites[i].lowerLeftUV = st.PixelCoordToUVCoord(new Vector2(st.UVCoords[int.Parse(inStr[i].ToString())].UV.x,st.UVCoords[int.Parse(inStr[i].ToString())].UV.y));
@@ -154,7 +154,7 @@ public class SpriteTextMessage {
 		Vector3 cp = position;		
 		for (int i = 0; i < sprites.Length; i++)
 		{
-			sprites[i] = st.AddSprite(go, size,size, Vector2.zero, Vector2.zero, new Vector3(0,0,0),false);
+			sprites[i] = st.AddSprite(go, size,size, Vector2.zero, Vector2.zero, Vector3.zero,false);
 			sprites[i].lowerLeftUV = st.PixelCoordToUVCoord(new Vector2(st.UVCoords[int.Parse(message[i].ToString())].UV.x,st.UVCoords[int.Parse(message[i].ToString())].UV.y));
 			sprites[i].uvDimensions = st.PixelSpaceToUVSpace(new Vector2(st.UVCoords[int.Parse(message[i].ToString())].UV.z,st.UVCoords[int.Parse(message[i].ToString())].UV.w));
 			
@@ -201,7 +201,7 @@ public class SpriteTextMessage {
 		{
 		case textAnchor.Center:
 			for (int i = 0; i < sprites.Length; i++)
-				sprites[i].SetOffsetXY(new Vector3(sprites[i].offset.x,sprites[i].offset.y, sprites[i].offset.z) + new Vector3(-width/2, 0,0));
+				sprites[i].SetOffsetXY(sprites[i].offset + new Vector3(-width/2, 0,0));
 			break;
 		}
 	}

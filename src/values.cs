@@ -60,7 +60,7 @@ public class values : MonoBehaviour
 		{
 			score += cnt;
 			
-			if (values.score > nextBonusScore)
+			if (score > nextBonusScore)
 			{
 				hasBonus = true;
 				nextBonusScore = nextBonusScore + 250;
